@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 public static class Program {
-	public static void Level() {
+	static void Level() {
 		new GameObject("Globals").AddComponent<Globals>();
 		new GameObject("Ground").AddComponent<BeginLevel>();
 		var canvas = new GameObject("Canvas");
@@ -18,26 +18,38 @@ public static class Program {
 		canvas.AddComponent<Scorecanvas>();
 	}
 
+	public static void Boot() {
+		Application.Boot(Level);
+		Application.Frame();
+	}
+
+	public static void Wait(float seconds) {
+		for(var i = 0; i < Math.Round(seconds / 0.02f); ++i) Application.Frame();
+	}
+
+	public static void Press(KeyCode key) {
+		Input.down.Add(key);
+		Application.Frame();
+	}
+
 	public static void Click() {
 		((Button)Object.FindObjectOfType(typeof(Button))).onClick.Invoke();
 		Application.Frame();
 	}
 
 	static void Main() {
-		Application.Boot(Level);
-		Application.Frame();
+		Boot();
 		Show();
 		for(string line; (line = Console.ReadLine()) != null;) {
 			switch(line.Split(' ')) {
 				case ["wait", var s] when float.TryParse(s, out var seconds):
-					for(var i = 0; i < Math.Round(seconds / 0.02f); ++i) Application.Frame();
+					Wait(seconds);
 					break;
 				case ["axis", var axis, var v] when axis is "Vertical" or "Horizontal" && float.TryParse(v, out var value):
 					Input.axes[axis] = value;
 					break;
 				case ["key", var k] when Enum.TryParse<KeyCode>(k, out var key):
-					Input.down.Add(key);
-					Application.Frame();
+					Press(key);
 					break;
 				case ["click"] when Object.FindObjectOfType(typeof(Button)) != null:
 					Click();

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,16 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 public class GameTests {
-	public GameTests() => Restart();
-
-	static void Restart() {
-		Application.Boot(Program.Level);
-		Application.Frame();
-	}
-
-	static void Wait(float seconds) {
-		for(var i = 0; i < Math.Round(seconds / 0.02f); ++i) Application.Frame();
-	}
+	public GameTests() => Program.Boot();
 
 	static T[] All<T>() => Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 	static Globals G => (Globals)Object.FindObjectOfType(typeof(Globals));
@@ -25,11 +15,6 @@ public class GameTests {
 	static string Colour(Component c, string part) => c.transform.Find(part).GetComponent<Renderer>().material.name;
 	static Rigidbody Body(Target t) => t.trailer.transform.Find("body").GetComponent<Rigidbody>();
 	static float Along(Vector3 v, Vector3 f) => v.x * f.x + v.y * f.y + v.z * f.z;
-
-	static void Escape() {
-		Input.down.Add(KeyCode.Escape);
-		Application.Frame();
-	}
 
 	static void Pairs(int count) {
 		var targets = All<Target>();
@@ -56,7 +41,7 @@ public class GameTests {
 		var body = All<TruckControls>()[0].transform.Find("body_default");
 		var from = body.position;
 		Input.axes["Vertical"] = 1;
-		Wait(2);
+		Program.Wait(2);
 		Assert.Equal("5:00", Hud("time"));
 		Assert.Equal(from, body.position);
 		Program.Click();
@@ -64,7 +49,7 @@ public class GameTests {
 		var g = Assert.Single(All<Globals>());
 		Assert.Equal((500, 0), (g.monies, g.difficulty));
 		var shown = Hud("time");
-		Wait(1);
+		Program.Wait(1);
 		Assert.NotEqual(shown, Hud("time"));
 	}
 
@@ -82,7 +67,7 @@ public class GameTests {
 		var body = truck.Find("body_default");
 		var from = body.position;
 		Input.axes["Vertical"] = 1;
-		Wait(1);
+		Program.Wait(1);
 		var moved = body.position - from;
 		Assert.True(Along(moved, body.forward) > 0);
 		Assert.Equal(0, moved.x * body.forward.z - moved.z * body.forward.x, 4);
@@ -90,7 +75,7 @@ public class GameTests {
 		Input.axes["Horizontal"] = 1;
 		var left = truck.Find("wheelFL_default").position;
 		var right = truck.Find("wheelFR_default").position;
-		Wait(1);
+		Program.Wait(1);
 		Assert.True(Along(truck.Find("wheelFL_default").position - left, body.forward) > 0);
 		Assert.True(Along(truck.Find("wheelFR_default").position - right, body.forward) < 0);
 	}
@@ -100,11 +85,11 @@ public class GameTests {
 		Program.Click();
 		Assert.Equal("$500", Hud("score"));
 		Assert.Equal("5:00", Hud("time"));
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal("4:59", Hud("time"));
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal("4:58", Hud("time"));
-		Restart();
+		Program.Boot();
 		G.difficulty = 4;
 		Program.Click();
 		Assert.Equal("3:32", Hud("time"));
@@ -127,7 +112,7 @@ public class GameTests {
 	public void EveryTrailerDeliveredWinsTheContract() {
 		Program.Click();
 		foreach(var t in All<Target>()) Body(t).position = t.transform.position;
-		Wait(1);
+		Program.Wait(1);
 		var box = GameObject.Find("messagebox(Clone)");
 		Assert.Equal("You completed the contract. Congratulations!\n\nYou earned $200.", Says(box));
 		Assert.Equal("Next level", Button(box));
@@ -137,10 +122,10 @@ public class GameTests {
 		var targets = All<Target>();
 		Assert.Equal(2, targets.Length);
 		Body(targets[0]).position = targets[0].transform.position;
-		Wait(2);
+		Program.Wait(2);
 		Assert.Null(GameObject.Find("messagebox(Clone)"));
 		Body(targets[1]).position = targets[1].transform.position;
-		Wait(1);
+		Program.Wait(1);
 		Assert.EndsWith("You earned $2400.", Says(GameObject.Find("messagebox(Clone)")));
 		Assert.Equal((3100, 4), (G.monies, G.difficulty));
 	}
@@ -148,18 +133,18 @@ public class GameTests {
 	[Fact]
 	public void EscapeOrTheTimeRunningOutFailsWithAFine() {
 		Program.Click();
-		Escape();
+		Program.Press(KeyCode.Escape);
 		var box = GameObject.Find("messagebox(Clone)");
 		Assert.Equal("You failed to complete the contract in time.You are fined $0.", Says(box));
 		Assert.Equal("Aww", Button(box));
 		Assert.Equal((500, 0), (G.monies, G.difficulty));
 		Program.Click();
 		G.difficulty = 4;
-		Escape();
+		Program.Press(KeyCode.Escape);
 		Assert.EndsWith("fined $1200.", Says(GameObject.Find("messagebox(Clone)")));
 		Assert.Equal((0, 3), (G.monies, G.difficulty));
 		Program.Click();
-		Wait(245);
+		Program.Wait(245);
 		Assert.EndsWith("fined $300.", Says(GameObject.Find("messagebox(Clone)")));
 		Assert.Equal((0, 2), (G.monies, G.difficulty));
 	}
