@@ -64,10 +64,9 @@ public static class Program {
 
 	static void Show() {
 		foreach(Text t in Object.FindObjectsOfType(typeof(Text))) Console.WriteLine(Path(t.transform) + ": " + t.text);
-		foreach(var g in Object.FindObjectsOfType(typeof(Component)).Select(c => ((Component)c).gameObject).Distinct()) {
+		foreach(var g in Object.FindObjectsOfType(typeof(Component)).Where(c => c is Rigidbody or Renderer).Select(c => ((Component)c).gameObject).Distinct()) {
 			var p = g.transform.position;
-			if(g.GetComponent<Rigidbody>() != null || g.GetComponent<Renderer>() != null)
-				Console.WriteLine($"{Path(g.transform)} ({p.x:F2}, {p.y:F2}, {p.z:F2}) {g.GetComponent<Renderer>()?.material?.name}");
+			Console.WriteLine($"{Path(g.transform)} ({p.x:F2}, {p.y:F2}, {p.z:F2}) {g.GetComponent<Renderer>()?.material?.name}");
 		}
 	}
 
