@@ -33,6 +33,8 @@ namespace UnityEngine {
 			foreach(var t in g.transform.children) Destroy(t.gameObject);
 		}
 
+		public static void DestroyImmediate(Object o) => Destroy(o);
+
 		public static void DontDestroyOnLoad(Object o) => ((Component)o).gameObject.kept = true;
 
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();

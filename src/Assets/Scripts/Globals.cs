@@ -8,7 +8,7 @@ public class Globals : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		Globals[] objs = FindObjectsOfType(typeof(Globals)) as Globals[];//there can be only one
-		if(objs.Length>1){Destroy(this);return;}
+		if(objs.Length>1){DestroyImmediate(this);return;}
 		DontDestroyOnLoad(this);
 		Reset();
 	}
