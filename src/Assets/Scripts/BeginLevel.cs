@@ -33,7 +33,7 @@ public class BeginLevel : MonoBehaviour {
 		arr[gridsize-2,gridsize-1]=-1;
 		arr[0,gridsize-1]=-1;
 		arr[gridsize-1,0]=-1;
-		bool pp=false;
+		bool placed=false;
 		do
 		{
 
@@ -49,36 +49,36 @@ public class BeginLevel : MonoBehaviour {
 
 				Instantiate(Resources.Load("Prefabs/Truck"),objv,quat);
 
-				pp=true;
+				placed=true;
 			}
-		}while(pp==false);
+		}while(placed==false);
 
 
 		int spawned=0;
 
 		//place pairs of targets and trailers
-		int suspcol=Random.Range(1,4);
+		int firstcolour=Random.Range(1,4);
 		while(spawned<numTargets)
 		{
 
-			var	spawntruckx=Random.Range(0,gridsize);
-			var	spawntruckz=Random.Range(0,gridsize);
+			var	spawntrailerx=Random.Range(0,gridsize);
+			var	spawntrailerz=Random.Range(0,gridsize);
 			var	spawntargetx=Random.Range(0,gridsize);
 			var	spawntargetz=Random.Range(0,gridsize);
-			if(arr[spawntruckx,spawntruckz]==(int)Tiles.UNDECIDED&&arr[spawntargetx,spawntargetz]==(int)Tiles.UNDECIDED)
+			if(arr[spawntrailerx,spawntrailerz]==(int)Tiles.UNDECIDED&&arr[spawntargetx,spawntargetz]==(int)Tiles.UNDECIDED)
 			{
-				if(spawntruckx!=spawntargetx||spawntruckz!=spawntargetz)
+				if(spawntrailerx!=spawntargetx||spawntrailerz!=spawntargetz)
 				{
 
 
-					arr[spawntruckx,spawntruckz]=(int)Tiles.KEEPEMPTY;
+					arr[spawntrailerx,spawntrailerz]=(int)Tiles.KEEPEMPTY;
 					arr[spawntargetx,spawntargetz]=(int)Tiles.KEEPEMPTY;
-					var objv=new Vector3(( spawntruckx-gridsize/2)*gridsquare,1,(spawntruckz-gridsize/2)*gridsquare);
+					var objv=new Vector3(( spawntrailerx-gridsize/2)*gridsquare,1,(spawntrailerz-gridsize/2)*gridsquare);
 					var quat=Quaternion.identity;
 					quat.eulerAngles=new Vector3(0,Random.Range(0,4)*90,0);
 
 					var trailer=Instantiate(Resources.Load("Prefabs/Trailer"),objv,quat) as GameObject;
-					trailer.GetComponent<Trailer>().SetColour((spawned+suspcol)%3);
+					trailer.GetComponent<Trailer>().SetColour((spawned+firstcolour)%3);
 
 					objv=new Vector3(( spawntargetx-gridsize/2)*gridsquare,0,(spawntargetz-gridsize/2)*gridsquare);
 					quat=Quaternion.identity;
