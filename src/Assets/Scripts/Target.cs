@@ -29,8 +29,8 @@ public class Target : MonoBehaviour {
 	public bool Pass()
 	{
 		if(null == trailer)return false;
-		var relativepos = trailer.transform.Find("body").GetComponent<Rigidbody>().position;
-		return Mathf.Abs((relativepos.x - (transform.position.x))) + Mathf.Abs((trailer.transform.Find("body").GetComponent<Rigidbody>().position.z - transform.position.z)) < 3;
+		var trailerpos = trailer.transform.Find("body").GetComponent<Rigidbody>().position;
+		return Mathf.Abs(trailerpos.x - transform.position.x) + Mathf.Abs(trailerpos.z - transform.position.z) < 3;
 	}
 	void Start () {
 	}
