@@ -43,11 +43,6 @@ public class TruckControls : MonoBehaviour
 		var	tb=Input.GetAxis("Vertical")*speed;
 		var	rl=Input.GetAxis("Horizontal")*turnrate;
 
-		var changeifF=tb;
-		var	changeifFS=tb;
-		var	changeifBS=tb;
-		var	changeifB=tb;
-
 		rbBody.AddForceAtPosition(tb*0.6f*body.transform.forward,body.transform.position+0.03f*Vector3.down);
 
 
@@ -56,10 +51,10 @@ public class TruckControls : MonoBehaviour
 		rbBL.AddForce(rl*body.transform.forward);
 		rbBR.AddForce(-rl*body.transform.forward);
 
-		rbBL.AddRelativeTorque(changeifB*Vector3.right);
-		rbBR.AddRelativeTorque(changeifBS*Vector3.right);
-		rbFL.AddRelativeTorque(changeifF*Vector3.right);
-		rbFR.AddRelativeTorque(changeifFS*Vector3.right);
+		rbBL.AddRelativeTorque(tb*Vector3.right);
+		rbBR.AddRelativeTorque(tb*Vector3.right);
+		rbFL.AddRelativeTorque(tb*Vector3.right);
+		rbFR.AddRelativeTorque(tb*Vector3.right);
 
 	}
 }
